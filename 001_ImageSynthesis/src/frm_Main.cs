@@ -350,10 +350,8 @@ namespace ImageSynthesis {
             //初期 Version 表示
             this.Visible = false;
             Form f = new frm000_Startup();
-            ShowInTaskbar = false;
             f.ShowDialog();
             f.Dispose();
-            ShowInTaskbar = true;
             this.Visible = true;
             Activate();
 

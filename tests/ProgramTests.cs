@@ -1,0 +1,70 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using ImageSynthesis;
+using Xunit;
+
+// The tests share clsCommon's statics and the settings file, and drive WinForms: one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ImageSynthesis.Tests
+{
+    public class ProgramTests
+    {
+        private static void ClearPaths()
+        {
+            clsCommon.DEF_LOAD_BASEFILE = clsCommon.DEF_LOAD_TRANSFILE = clsCommon.DEF_DATA_IMAGEFILE = "";
+        }
+
+        [Fact]
+        public void Start_ReadsThePathsTheLastRunWrote()
+        {
+            clsCreateIniFile.WriteIniSystem_Key("/pics/base.bmp", "/pics/trans.gif", "/out/merged.jpg");
+            ClearPaths();
+            using (frm_Main f = new frm_Main())
+            {
+                f.Show();
+                Assert.Equal(clsCommon.gVersion_String, f.Text);
+                Assert.Equal("/pics/base.bmp", clsCommon.DEF_LOAD_BASEFILE);
+                Assert.Equal("/pics/trans.gif", clsCommon.DEF_LOAD_TRANSFILE);
+                Assert.Equal("/out/merged.jpg", clsCommon.DEF_DATA_IMAGEFILE);
+            }
+        }
+
+        [Fact]
+        public void Start_WithoutSettingsFile_LeavesBlanksForTheSampleDataDefaults()
+        {
+            File.Delete(clsCreateIniFile.DEF_INI_FILE);
+            clsCommon.DEF_LOAD_BASEFILE = "left from before";
+            clsCreateIniFile.ReadIniSystem_Key();
+            Assert.Equal("left from before", clsCommon.DEF_LOAD_BASEFILE);
+
+            ClearPaths();
+            using (frm_Main f = new frm_Main())
+            {
+                f.Show();
+                Assert.Equal(clsCommon.Get_AppPath() + "\\SampleData\\BaseFile.bmp", clsCommon.DEF_LOAD_BASEFILE);
+                Assert.Equal("OutFile", clsCommon.Get_File_Name_Without(clsCommon.DEF_DATA_IMAGEFILE));
+            }
+            Assert.True(File.Exists(Path.Combine(clsCommon.Get_AppPath(), "SampleData", "BaseFile.bmp")));
+            Assert.True(File.Exists(Path.Combine(clsCommon.Get_AppPath(), "SampleData", "TransFile.bmp")));
+        }
+
+        [Fact]
+        public void VersionDialog_ShowsTheVersionAndOkClosesIt()
+        {
+            using (frm_Version f = new frm_Version())
+            {
+                f.Shown += (s, e) => f.AcceptButton.PerformClick();
+                Assert.Equal(DialogResult.OK, f.ShowDialog());
+                Assert.Contains(f.Controls.OfType<Label>(), l => l.Text == clsCommon.gVersion_String);
+            }
+        }
+
+        [Fact]
+        public void Help_TheHelpFileStandsInTheApplicationFolder()
+        {
+            Assert.True(File.Exists(Path.Combine(clsCommon.Get_AppPath(), "help.chm")));
+        }
+    }
+}
