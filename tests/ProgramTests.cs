@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using ImageSynthesis;
 using Xunit;
@@ -51,13 +52,34 @@ namespace ImageSynthesis.Tests
         }
 
         [Fact]
-        public void VersionDialog_ShowsTheVersionAndOkClosesIt()
+        public void VersionMenu_ShowsTheVersionDialog_AndOkClosesIt_WithoutLoadingTheMainWindowAgain()
         {
-            using (frm_Version f = new frm_Version())
+            using (frm_Main main = new frm_Main())
             {
-                f.Shown += (s, e) => f.AcceptButton.PerformClick();
-                Assert.Equal(DialogResult.OK, f.ShowDialog());
-                Assert.Contains(f.Controls.OfType<Label>(), l => l.Text == clsCommon.gVersion_String);
+                int loads = 0;
+                main.Load += (s, e) => loads++;
+                main.Show();
+                string shown = null;
+                Timer timer = new Timer();
+                timer.Interval = 100;
+                timer.Tick += (s, e) =>
+                {
+                    frm_Version version = Application.OpenForms.OfType<frm_Version>().FirstOrDefault();
+                    if (version != null)
+                    {
+                        timer.Stop();
+                        shown = version.Controls.OfType<Label>().Single().Text;
+                        version.AcceptButton.PerformClick();
+                    }
+                };
+                timer.Start();
+
+                ((ToolStripMenuItem)typeof(frm_Main).GetField("バージョン情報ToolStripMenuItem", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .GetValue(main)).PerformClick();
+
+                timer.Dispose();
+                Assert.Equal(clsCommon.gVersion_String, shown);
+                Assert.Equal(1, loads);
             }
         }
 

@@ -14,13 +14,13 @@ namespace ImageSynthesis.Tests
         }
 
         /// <summary>
-        /// A blue base with one overlay at (10, 10): a lime 20 x 20 picture with a red 10 x 10
-        /// square in its middle, named "WW" under it.
+        /// A blue base with one overlay at (10, 10): a lime 20 x 20 picture (24 bits, as loaded
+        /// from a file) with a red 10 x 10 square in its middle, named "WW" under it.
         /// </summary>
         private static PictureBoxEx Composed()
         {
             Bitmap baseImage = new Bitmap(100, 100);
-            Bitmap overlay = new Bitmap(20, 20);
+            Bitmap overlay = new Bitmap(20, 20, PixelFormat.Format24bppRgb);
             using (Graphics g = Graphics.FromImage(baseImage))
             {
                 g.Clear(Color.Blue);

@@ -349,6 +349,8 @@ namespace ImageSynthesis {
 
             //初期 Version 表示
             this.Visible = false;
+            // 起動画面の間、メイン画面は Visible = false で隠す（ShowInTaskbar は変えない：Mono では
+            // 変更でウィンドウが作り直され、Form1_Load がもう一度走る）。
             Form f = new frm000_Startup();
             f.ShowDialog();
             f.Dispose();
@@ -709,13 +711,11 @@ namespace ImageSynthesis {
             }
 
             try {
-                // The version form is modal and disposed as soon as it closes; the main window is
-                // taken out of the taskbar only for that time.
+                // The version form is modal and disposed as soon as it closes. ShowInTaskbar is
+                // left alone: under Mono a change recreates the window and runs Form1_Load again.
                 Form f = new frm_Version();
-                ShowInTaskbar = false;
                 f.ShowDialog();
                 f.Dispose();
-                ShowInTaskbar = true;
             } catch (Exception ex) {
                 string Msg = ex.Message;
             }

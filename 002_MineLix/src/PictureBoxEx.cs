@@ -23,7 +23,6 @@ namespace MineLix
         public PictureBoxEx()
         {
             this._annotations = new AnnotationCollection(this);
-            this.DoubleBuffered = true;
             this.ResizeRedraw = true;
         }
 
@@ -41,6 +40,22 @@ namespace MineLix
                 this.AutoScrollPosition = Point.Empty;
                 this._annotations.Clear();
                 this.Invalidate();
+            }
+        }
+
+        /// <summary>
+        /// Panel's BorderStyle. Under Mono a change recreates the window and leaves the scroll bars
+        /// shown at that moment behind on screen, so they are hidden for the change.
+        /// </summary>
+        public new BorderStyle BorderStyle
+        {
+            get { return base.BorderStyle; }
+            set
+            {
+                bool autoScroll = this.AutoScroll;
+                this.AutoScroll = false;
+                base.BorderStyle = value;
+                this.AutoScroll = autoScroll;
             }
         }
 
@@ -120,7 +135,12 @@ namespace MineLix
                 foreach (Annotation a in this._annotations)
                 {
                     Bitmap b = a.InsImage;
-                    g.DrawImage(b, new Rectangle(a.Location, b.Size), 0, 0, b.Width, b.Height, GraphicsUnit.Pixel, attributes);
+                    // libgdiplus (Mono) keys out the colour in 32bpp ARGB pictures only, so any
+                    // other picture is drawn from such a copy.
+                    using (Bitmap argb = b.PixelFormat == PixelFormat.Format32bppArgb ? null : new Bitmap(b))
+                    {
+                        g.DrawImage(argb ?? b, new Rectangle(a.Location, b.Size), 0, 0, b.Width, b.Height, GraphicsUnit.Pixel, attributes);
+                    }
                     if (this._transNameEnabled)
                     {
                         using (Font font = a.Font)
@@ -133,24 +153,42 @@ namespace MineLix
             }
         }
 
+        /// <summary>
+        /// The background is painted with the rest, in OnPaint.
+        /// </summary>
+        protected override void OnPaintBackground(PaintEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Paints through a buffer of its own, so that dragging does not flicker: under Mono the
+        /// DoubleBuffered style draws nothing once the scroll bars show.
+        /// </summary>
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            Graphics g = e.Graphics;
-            g.TranslateTransform(this.AutoScrollPosition.X, this.AutoScrollPosition.Y);
-            if (this._image != null)
+            using (Bitmap buffer = new Bitmap(Math.Max(this.ClientSize.Width, 1), Math.Max(this.ClientSize.Height, 1)))
             {
-                g.DrawImage(this._image, 0, 0, this._image.Width, this._image.Height);
-            }
-            this.DrawAnnotations(g);
-            if (this._diagnosticMode)
-            {
-                foreach (Annotation a in this._annotations)
+                using (Graphics g = Graphics.FromImage(buffer))
                 {
-                    Rectangle r = a.Bounds;
-                    g.DrawRectangle(Pens.Red, r);
-                    g.DrawString(a.Text + " (" + a.X + ", " + a.Y + ")", this.Font, Brushes.Red, r.X, r.Y - this.Font.Height);
+                    g.Clear(this.BackColor);
+                    g.TranslateTransform(this.AutoScrollPosition.X, this.AutoScrollPosition.Y);
+                    if (this._image != null)
+                    {
+                        g.DrawImage(this._image, 0, 0, this._image.Width, this._image.Height);
+                    }
+                    this.DrawAnnotations(g);
+                    if (this._diagnosticMode)
+                    {
+                        foreach (Annotation a in this._annotations)
+                        {
+                            Rectangle r = a.Bounds;
+                            g.DrawRectangle(Pens.Red, r);
+                            g.DrawString(a.Text + " (" + a.X + ", " + a.Y + ")", this.Font, Brushes.Red, r.X, r.Bottom);
+                        }
+                    }
                 }
+                e.Graphics.DrawImage(buffer, 0, 0, buffer.Width, buffer.Height);
             }
         }
 
