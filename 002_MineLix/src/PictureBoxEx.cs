@@ -36,7 +36,7 @@ namespace MineLix
             set
             {
                 this._image = value;
-                this.AutoScrollMinSize = value == null ? Size.Empty : value.Size;
+                this.AutoScrollMinSize = value.Size;
                 this.AutoScrollPosition = Point.Empty;
                 this._annotations.Clear();
                 this.Invalidate();
