@@ -1,6 +1,8 @@
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
+using Timer = System.Windows.Forms.Timer;
 using System.Windows.Forms;
 using ImageSynthesis;
 using Xunit;
@@ -49,6 +51,41 @@ namespace ImageSynthesis.Tests
             }
             Assert.True(File.Exists(Path.Combine(clsCommon.Get_AppPath(), "SampleData", "BaseFile.bmp")));
             Assert.True(File.Exists(Path.Combine(clsCommon.Get_AppPath(), "SampleData", "TransFile.bmp")));
+        }
+
+        [Fact]
+        public void SecondCopy_Exits_WithoutTheStartupScreen()
+        {
+            // The earlier tests' windows hold the one-copy mutex on this thread, so a first copy
+            // on another thread holds a mutex of its own in its place.
+            FieldInfo field = typeof(frm_Main).GetField("mutex", BindingFlags.NonPublic | BindingFlags.Static);
+            object own = field.GetValue(null);
+            using (Mutex mutex = new Mutex(false))
+            using (ManualResetEvent held = new ManualResetEvent(false))
+            using (ManualResetEvent done = new ManualResetEvent(false))
+            {
+                Thread first = new Thread(() => { mutex.WaitOne(); held.Set(); done.WaitOne(); mutex.ReleaseMutex(); });
+                first.Start();
+                held.WaitOne();
+                field.SetValue(null, mutex);
+                clsCreateIniFile.WriteIniSystem_Key("/pics/base.bmp", "", "");
+                clsCommon.DEF_LOAD_BASEFILE = "left from before";
+                try
+                {
+                    using (frm_Main second = new frm_Main())
+                    {
+                        second.Show();
+                    }
+                    // The startup screen would have read the settings file.
+                    Assert.Equal("left from before", clsCommon.DEF_LOAD_BASEFILE);
+                }
+                finally
+                {
+                    field.SetValue(null, own);
+                    done.Set();
+                    first.Join();
+                }
+            }
         }
 
         [Fact]

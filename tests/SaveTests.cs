@@ -1,6 +1,11 @@
+using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using MineLix;
 using Xunit;
 
@@ -76,6 +81,60 @@ namespace ImageSynthesis.Tests
                 Assert.Equal(0, RedPixelsUnderThePicture(saved));
             }
             File.Delete(path);
+        }
+
+        /// <summary>
+        /// Runs a save handler of the main window while a timer answers the windows it opens: the
+        /// save dialog (Mono's) gets fileName, and each message box is closed, its caption noted.
+        /// </summary>
+        private static List<string> Saving(frm_Main main, string handler, string fileName)
+        {
+            List<string> captions = new List<string>();
+            SaveFileDialog dialog = (SaveFileDialog)typeof(frm_Main).GetField("saveFileDialog1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != main).ToList())
+                {
+                    if (f.Text == dialog.Title)
+                    {
+                        ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).Text = fileName;
+                        ((Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).PerformClick();
+                    }
+                    else
+                    {
+                        captions.Add(f.Text);
+                        f.Close();
+                    }
+                }
+            };
+            timer.Start();
+            typeof(frm_Main).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, new object[] { main, EventArgs.Empty });
+            timer.Dispose();
+            return captions;
+        }
+
+        [Fact]
+        public void Save_ThatCannotWrite_SaysSo_AndKeepsTheLastOutputPath()
+        {
+            using (frm_Main main = new frm_Main())
+            {
+                main.Show();
+                ((PictureBoxEx)typeof(frm_Main).GetField("pictureBoxEx1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main)).Image = new Bitmap(10, 10);
+                // The last output path names a folder, so no file can be written there; and the
+                // save dialog opens beside it, where there are no pictures (Mono's dialog can hang
+                // when it is closed while it still draws thumbnails).
+                string last = Path.Combine(OutPath("folder"), "taken");
+                Directory.CreateDirectory(last);
+                clsCommon.DEF_DATA_IMAGEFILE = last;
+
+                Assert.Equal(new[] { "画像保存確認" }, Saving(main, "SaveImageToolStripMenuItem_Click", null));
+
+                // No file can be made in /proc.
+                Assert.Equal(new[] { "画像保存確認" }, Saving(main, "SaveImageAsToolStripMenuItem_Click", "/proc/out.bmp"));
+                Assert.Equal(last, clsCommon.DEF_DATA_IMAGEFILE);
+            }
         }
 
         [Theory]

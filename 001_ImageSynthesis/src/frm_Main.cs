@@ -345,6 +345,7 @@ namespace ImageSynthesis {
             // application to exit instead of opening a second copy.
             if (!mutex.WaitOne(0, false)) {
                 Application.Exit();
+                return;
             }
 
             //初期 Version 表示
@@ -435,8 +436,13 @@ namespace ImageSynthesis {
                         // The base picture is held in mInageMaster as well as shown in the
                         // control, and the point, offset and move state are reset so nothing from
                         // the previous picture carries over.
+                        Bitmap oldImage = mInageMaster;
                         mInageMaster = new Bitmap(openFileDialog1.FileName.ToString());
                         pictureBoxEx1.Image = (Image)mInageMaster;
+                        // 前の基本画像は、新しい画像に替わってから解放する。
+                        if (oldImage != null) {
+                            oldImage.Dispose();
+                        }
                         pictureBoxEx1.Refresh();
                         mPointS = new Point(0, 0);
                         mPointE = new Point(0, 0);
@@ -666,6 +672,8 @@ namespace ImageSynthesis {
                 }
             } catch (Exception ex) {
                 string Msg = ex.Message;
+                MessageBox.Show("正しく画像を保存することができませんでした。", "画像保存確認",
+                                MessageBoxButtons.OK, MessageBoxIcon.Stop);
             }
         }
         #endregion
@@ -685,18 +693,20 @@ namespace ImageSynthesis {
                 saveFileDialog1.CheckPathExists = true;
 
                 if (saveFileDialog1.ShowDialog() == DialogResult.OK) {
-                    // The new output path is stored before the merge, so it stays as the overwrite
-                    // target even if the merge throws.
+                    // The new output path is stored only after the merge, so a failed save keeps
+                    // the last one as the overwrite target.
+                    clsTransControls.MergeImagesTrans(pictureBoxEx1, saveFileDialog1.FileName, saveFileDialog1.FilterIndex);
                     clsCommon.DEF_DATA_IMAGEFILE = saveFileDialog1.FileName;
-                    clsTransControls.MergeImagesTrans(pictureBoxEx1, clsCommon.DEF_DATA_IMAGEFILE, saveFileDialog1.FilterIndex);
                     MessageBox.Show("画像が保存されました。", "画像保存確認",
                                     MessageBoxButtons.OK, MessageBoxIcon.Information);
-                    // The paths are written only after a successful merge; any exception is
-                    // swallowed and the success message is skipped.
+                    // The paths are written only after a successful merge; on an exception the
+                    // success message is skipped and a failure message is shown.
                     clsCreateIniFile.WriteIniSystem_Key(clsCommon.DEF_LOAD_BASEFILE, clsCommon.DEF_LOAD_TRANSFILE, clsCommon.DEF_DATA_IMAGEFILE);
                 }
             } catch (Exception ex) {
                 string Msg = ex.Message;
+                MessageBox.Show("正しく画像を保存することができませんでした。", "画像保存確認",
+                                MessageBoxButtons.OK, MessageBoxIcon.Stop);
             }
         }
         #endregion

@@ -6,8 +6,8 @@ using System.Windows.Forms;
 namespace MineLix
 {
     /// <summary>
-    /// Bold, Italic, Underline and Strikeout share their bit values with System.Drawing.FontStyle,
-    /// so the casts in AnnotationFont carry those flags across unchanged.
+    /// Regular, Bold, Italic, Underline and Strikeout share their values with System.Drawing.FontStyle,
+    /// so the casts in AnnotationFont carry the style across unchanged.
     /// </summary>
     [Flags]
     public enum AnnotationFontStyle
@@ -17,7 +17,7 @@ namespace MineLix
         Italic = 2,
         Underline = 4,
         Strikeout = 8,
-        Regular = 16
+        Regular = 0
     }
 
     /// <summary>
@@ -109,6 +109,26 @@ namespace MineLix
 
         private KnownColor _knownColor;
 
+        /// <summary>
+        /// Public so that XML keeps a named colour's name as well as its bytes.
+        /// </summary>
+        public KnownColor KnownColor
+        {
+            get { return _knownColor; }
+            set { _knownColor = value; }
+        }
+
+        /// <summary>
+        /// A colour kept as ARGB bytes only has KnownColor 0, which is no KnownColor value, so XML
+        /// leaves it out.
+        /// </summary>
+        [XmlIgnore]
+        public bool KnownColorSpecified
+        {
+            get { return _knownColor != 0; }
+            set { }
+        }
+
         public AnnotationColor(Color c)
         {
             this._a = c.A;
@@ -132,13 +152,13 @@ namespace MineLix
 
         public static implicit operator Color(AnnotationColor ac)
         {
-            if (ac._knownColor != KnownColor.ActiveBorder)
+            if (ac._knownColor != 0)
             {
                 return Color.FromKnownColor(ac._knownColor);
             }
             else
             {
-                return Color.Black;
+                return Color.FromArgb(ac._a, ac._r, ac._g, ac._b);
             }
         }
 
@@ -200,6 +220,8 @@ namespace MineLix
         public Annotation(Bitmap aImage, Color aTransColor, string text, Font font, Color color, Point location)
         {
             this.Changed += new EventHandler(this.OnAnnotationChanged);
+            // The blank picture that the field starts with is replaced, so it is released here.
+            this._Image.Dispose();
             this.InsImage = aImage;
             this.TransColor = aTransColor;
             this.Text = text;
@@ -235,6 +257,10 @@ namespace MineLix
             }
         }
 
+        /// <summary>
+        /// Excluded from XML: a Bitmap has no parameterless constructor to read it back with.
+        /// </summary>
+        [XmlIgnore]
         public Bitmap InsImage
         {
             get { return _Image; }
@@ -336,7 +362,9 @@ namespace MineLix
                     using (Control control = new Control())
                     {
                         Graphics g = control.CreateGraphics();
-                        SizeF size = g.MeasureString(this._text, this._font);
+                        Font font = this._font;
+                        SizeF size = g.MeasureString(this._text, font);
+                        font.Dispose();
                         g.Dispose();
                         Size _bmSize = new Size((int)size.Width, (int)size.Height);
                         if (this._Image.Width <= (int)size.Width)

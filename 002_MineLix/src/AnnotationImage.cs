@@ -4,7 +4,7 @@ using System.Drawing.Design;
 namespace MineLix
 {
 	/// <summary>
-	/// Wraps a bitmap so that a Bitmap converts to AnnotationImage implicitly.
+	/// Wraps a bitmap so that a Bitmap and an AnnotationImage convert to each other implicitly.
 	/// </summary>
 	public class AnnotationImage
 	{
@@ -32,9 +32,9 @@ namespace MineLix
 				_Image = value;
 			}
 		}
-		public static implicit operator  Color(AnnotationImage aImage)  
+		public static implicit operator  Bitmap(AnnotationImage aImage)  
 		{
-			return (Color)aImage;
+			return aImage.InsImage;
 		}
 
 		public static implicit operator AnnotationImage(Bitmap aImage)
