@@ -26,14 +26,14 @@ namespace ImageSynthesis {
         public bool mRecord = false;
         public SortedList mPoints;
         public int mPointCount = 0;
-        public float mAangle = 0;
-        public Bitmap mInageMaster;
+        public float mAngle = 0;
+        public Bitmap mImageMaster;
         public PointF mPointS = new Point(0, 0);
         public PointF mPointE = new Point(0, 0);
         public PointF mLastPoint = new Point(0, 0);
         public PointF mOffset = new Point(0, 0);
         public bool mImageMove = false;
-        public bool mLeftPannel = false;
+        public bool mLeftPanel = false;
         public Form frmBoxZoom;
         public Form frmHokanSetup;
         public int Rtn;
@@ -433,12 +433,12 @@ namespace ImageSynthesis {
             if (openFileDialog1.ShowDialog() == DialogResult.OK) {
                 if (openFileDialog1.FileNames.Length > 0) {
                     try {
-                        // The base picture is held in mInageMaster as well as shown in the
+                        // The base picture is held in mImageMaster as well as shown in the
                         // control, and the point, offset and move state are reset so nothing from
                         // the previous picture carries over.
-                        Bitmap oldImage = mInageMaster;
-                        mInageMaster = new Bitmap(openFileDialog1.FileName.ToString());
-                        pictureBoxEx1.Image = (Image)mInageMaster;
+                        Bitmap oldImage = mImageMaster;
+                        mImageMaster = new Bitmap(openFileDialog1.FileName.ToString());
+                        pictureBoxEx1.Image = (Image)mImageMaster;
                         // 前の基本画像は、新しい画像に替わってから解放する。
                         if (oldImage != null) {
                             oldImage.Dispose();
