@@ -121,7 +121,7 @@ namespace ImageSynthesis {
             // 
             // MenuStrip1
             // 
-            this.MenuStrip1.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(192)))), ((int)(((byte)(192)))), ((int)(((byte)(255)))));
+            this.MenuStrip1.BackColor = System.Drawing.Color.FromArgb(192, 192, 255);
             this.MenuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.FileToolStripMenuItem,
             this.透過画像ToolStripMenuItem,
@@ -437,8 +437,8 @@ namespace ImageSynthesis {
                         // control, and the point, offset and move state are reset so nothing from
                         // the previous picture carries over.
                         Bitmap oldImage = mImageMaster;
-                        mImageMaster = new Bitmap(openFileDialog1.FileName.ToString());
-                        pictureBoxEx1.Image = (Image)mImageMaster;
+                        mImageMaster = new Bitmap(openFileDialog1.FileName);
+                        pictureBoxEx1.Image = mImageMaster;
                         // 前の基本画像は、新しい画像に替わってから解放する。
                         if (oldImage != null) {
                             oldImage.Dispose();
@@ -461,8 +461,7 @@ namespace ImageSynthesis {
 
                         //名前を付けて保存
                         SaveImageAsToolStripMenuItem.Enabled = true;
-                    } catch (Exception ex) {
-                        string Msg = ex.Message;
+                    } catch (Exception) {
                         MessageBox.Show("正しく画像を読み込むことができませんでした。", "画像確認",
                                         MessageBoxButtons.OK, MessageBoxIcon.Stop);
                     }
@@ -500,25 +499,24 @@ namespace ImageSynthesis {
                     try {
                         // The overlay's shown name is the chosen file's name, trimmed; it is drawn
                         // in 22pt Arial Black red, and each new overlay is placed at (10, 24).
-                        string s = clsCommon.Get_File_Name(openFileDialog1.FileName.ToString()).Trim();
-                        Color c = Color.White;
+                        string s = clsCommon.Get_File_Name(openFileDialog1.FileName).Trim();
+                        Color transColor = Color.White;
                         Font f = new Font("Arial Black", 22, FontStyle.Regular);
-                        Color ti = Color.Red;
+                        Color textColor = Color.Red;
                         Point p = new Point(10, 24);
 
-                        // White is passed as the overlay's colour value, and the new annotation is
+                        // White is passed as the overlay's transparent colour, and the new annotation is
                         // also kept in gAdd_Annote, which always points at the most recently added
                         // overlay.
                         clsCommon.gAdd_Annote = new MineLix.Annotation(
-                                       new System.Drawing.Bitmap(openFileDialog1.FileName), c, s, f, ti);
+                                       new System.Drawing.Bitmap(openFileDialog1.FileName), transColor, s, f, textColor);
 
-                        clsCommon.gAdd_Annote.Location = new System.Drawing.Point(p.X, p.Y);
+                        clsCommon.gAdd_Annote.Location = p;
                         pictureBoxEx1.Annotations.Add(clsCommon.gAdd_Annote, true);
                         // The remembered overlay path is updated only after the annotation is
                         // added without error.
                         clsCommon.DEF_LOAD_TRANSFILE = openFileDialog1.FileName;
-                    } catch (Exception ex) {
-                        string Msg = ex.Message;
+                    } catch (Exception) {
                         MessageBox.Show("正しく透過画像を作成することができませんでした。", "新規透過画像確認",
                                         MessageBoxButtons.OK, MessageBoxIcon.Stop);
                     }
@@ -543,8 +541,7 @@ namespace ImageSynthesis {
                     clsCreateIniFile.WriteIniSystem_Key(clsCommon.DEF_LOAD_BASEFILE, clsCommon.DEF_LOAD_TRANSFILE, clsCommon.DEF_DATA_IMAGEFILE);
                     Application.Exit();
                 }
-            } catch (Exception ex) {
-                string Msg = ex.Message;
+            } catch (Exception) {
             }
         }
         #endregion
@@ -569,8 +566,7 @@ namespace ImageSynthesis {
                     pictureBoxEx1.BackColor = ColorDialog1.Color;
                     pictureBoxEx1.Refresh();
                 }
-            } catch (Exception ex) {
-                string Msg = ex.Message;
+            } catch (Exception) {
             }
         }
         #endregion
@@ -597,8 +593,7 @@ namespace ImageSynthesis {
                     pictureBoxEx1.Refresh();
                 }
                 TransColorToolStripMenuItem.Checked = false;
-            } catch (Exception ex) {
-                string Msg = ex.Message;
+            } catch (Exception) {
             }
         }
         #endregion
@@ -609,8 +604,7 @@ namespace ImageSynthesis {
                 ImageSizeToolStripMenuItem.Checked = false;
                 // Screen size simply maximizes the window; no picture is needed.
                 this.WindowState = FormWindowState.Maximized;
-            } catch (Exception ex) {
-                string Msg = ex.Message;
+            } catch (Exception) {
             }
         }
         #endregion
@@ -626,8 +620,7 @@ namespace ImageSynthesis {
                 this.Width = pictureBoxEx1.Image.Width + 8;
                 this.Height = pictureBoxEx1.Image.Height + 36;
                 this.Refresh();
-            } catch (Exception ex) {
-                string Msg = ex.Message;
+            } catch (Exception) {
             }
         }
         #endregion
@@ -643,15 +636,14 @@ namespace ImageSynthesis {
             try {
                 // The name display is toggled and the menu check is then read back from the
                 // control, so the two cannot drift apart.
-                if (pictureBoxEx1.TransNameEnabled == true) {
+                if (pictureBoxEx1.TransNameEnabled) {
                     pictureBoxEx1.TransNameEnabled = false;
                 } else {
                     pictureBoxEx1.TransNameEnabled = true;
                 }
                 TransNameToolStripMenuItem.Checked = pictureBoxEx1.TransNameEnabled;
                 pictureBoxEx1.Refresh();
-            } catch (Exception ex) {
-                string Msg = ex.Message;
+            } catch (Exception) {
             }
         }
         #endregion
@@ -670,8 +662,7 @@ namespace ImageSynthesis {
                                 MessageBoxButtons.OK, MessageBoxIcon.Information);
                     clsCreateIniFile.WriteIniSystem_Key(clsCommon.DEF_LOAD_BASEFILE, clsCommon.DEF_LOAD_TRANSFILE, clsCommon.DEF_DATA_IMAGEFILE);
                 }
-            } catch (Exception ex) {
-                string Msg = ex.Message;
+            } catch (Exception) {
                 MessageBox.Show("正しく画像を保存することができませんでした。", "画像保存確認",
                                 MessageBoxButtons.OK, MessageBoxIcon.Stop);
             }
@@ -703,8 +694,7 @@ namespace ImageSynthesis {
                     // success message is skipped and a failure message is shown.
                     clsCreateIniFile.WriteIniSystem_Key(clsCommon.DEF_LOAD_BASEFILE, clsCommon.DEF_LOAD_TRANSFILE, clsCommon.DEF_DATA_IMAGEFILE);
                 }
-            } catch (Exception ex) {
-                string Msg = ex.Message;
+            } catch (Exception) {
                 MessageBox.Show("正しく画像を保存することができませんでした。", "画像保存確認",
                                 MessageBoxButtons.OK, MessageBoxIcon.Stop);
             }
@@ -726,8 +716,7 @@ namespace ImageSynthesis {
                 Form f = new frm_Version();
                 f.ShowDialog();
                 f.Dispose();
-            } catch (Exception ex) {
-                string Msg = ex.Message;
+            } catch (Exception) {
             }
 
         }
