@@ -167,7 +167,7 @@ namespace MineLix
         /// </summary>
         public static implicit operator AnnotationColor(Color c)
         {
-            if (c.IsKnownColor == true)
+            if (c.IsKnownColor)
             {
                 return new AnnotationColor(c);
             }
@@ -225,7 +225,7 @@ namespace MineLix
             this.InsImage = aImage;
             this.TransColor = aTransColor;
             this.Text = text;
-            this.Font = (AnnotationFont)font;
+            this.Font = font;
             this.Color = color;
             this.Location = location;
             this.Guid = Guid.NewGuid();
@@ -366,18 +366,18 @@ namespace MineLix
                         SizeF size = g.MeasureString(this._text, font);
                         font.Dispose();
                         g.Dispose();
-                        Size _bmSize = new Size((int)size.Width, (int)size.Height);
+                        Size bmSize = new Size((int)size.Width, (int)size.Height);
                         if (this._Image.Width <= (int)size.Width)
                         {
-                            _bmSize = new Size((int)size.Width, this._Image.Height + (int)size.Height);
+                            bmSize = new Size((int)size.Width, this._Image.Height + (int)size.Height);
                         }
                         else if (this._Image.Width >= (int)size.Width)
                         {
-                            _bmSize = new Size(this._Image.Width, this._Image.Height + (int)size.Height);
+                            bmSize = new Size(this._Image.Width, this._Image.Height + (int)size.Height);
                         }
 
 
-                        this._bounds = new Rectangle(Location, _bmSize);
+                        this._bounds = new Rectangle(Location, bmSize);
                     }//using
                 }//end if 
                 return this._bounds;
