@@ -505,9 +505,9 @@ namespace ImageSynthesis {
                         Color textColor = Color.Red;
                         Point p = new Point(10, 24);
 
-                        // White is passed as the overlay's transparent colour, and the new annotation is
-                        // also kept in gAdd_Annote, which always points at the most recently added
-                        // overlay.
+                        // White is passed as the overlay's transparent colour, and the new
+                        // annotation is also kept in gAdd_Annote, which always points at the most
+                        // recently added overlay.
                         clsCommon.gAdd_Annote = new MineLix.Annotation(
                                        new System.Drawing.Bitmap(openFileDialog1.FileName), transColor, s, f, textColor);
 
